@@ -1,0 +1,7 @@
+namespace PlayListsWinForms
+{
+    internal static class PlayerConstances
+    {
+        public const int MM_MCINOTIFY = 0x3B9;   
+    }
+}
