@@ -1,0 +1,31 @@
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Testowa baza danych, tworzona raz ze skryptu PlayLists.sql (ścieżka z App.config testów)
+    /// </summary>
+    public static class Baza
+    {
+        public const string Plik = "/tmp/PlayListsTests.fdb";
+
+        static Baza()
+        {
+            File.Delete(Plik);
+            var isql = Process.Start(new ProcessStartInfo("isql-fb", "-q") { RedirectStandardInput = true, UseShellExecute = false });
+            isql.StandardInput.WriteLine("create database '" + Plik + "';");
+            isql.StandardInput.Write(File.ReadAllText("../../../../MojeFunkcjeUniwersalne/PlayLists.sql"));
+            isql.StandardInput.Close();
+            isql.WaitForExit();
+        }
+
+        /// <summary>
+        /// Wywołanie tworzy bazę przed pierwszym testem, który jej używa
+        /// </summary>
+        public static void Gotowa() { }
+    }
+}
