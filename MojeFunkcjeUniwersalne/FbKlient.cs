@@ -16,6 +16,7 @@ namespace FbKlientNameSpace
         private readonly FbConnection _polaczenie;
         private readonly SortedDictionary<int, FbCommand> _zapytania = new SortedDictionary<int, FbCommand>();
         private FbDataReader _czytnik;
+        private static readonly string _parametryPolaczenia = ConfigurationManager.ConnectionStrings["PlayLists"].ConnectionString;
 
         /// <summary>
         /// Numer bieżącego zapytania, na którym działają AddSQL, ParamByName i Execute
@@ -27,7 +28,7 @@ namespace FbKlientNameSpace
         /// </summary>
         public FbKlient(Form owner)
         {
-            _polaczenie = new FbConnection(ConfigurationManager.ConnectionStrings["PlayLists"].ConnectionString);
+            _polaczenie = new FbConnection(_parametryPolaczenia);
             _polaczenie.Open();
         }
 

@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.IO;
+using FbKlientNameSpace;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -27,5 +28,19 @@ namespace Tests
         /// Wywołanie tworzy bazę przed pierwszym testem, który jej używa
         /// </summary>
         public static void Gotowa() { }
+
+        /// <summary>
+        /// Wykonuje zapytanie zwracające kolumnę indeks i podaje jej wartość
+        /// </summary>
+        public static int Wstaw(string sql)
+        {
+            using (FbKlient fb = new FbKlient(null))
+            {
+                fb.AddSQL(sql);
+                fb.Execute();
+                fb.Read();
+                return fb.GetInt32("indeks");
+            }
+        }
     }
 }

@@ -126,7 +126,7 @@ namespace PlayListsWinForms
                     string[] listRow = { (filesGrid.RowCount + 1).ToString(), "True", fileElement.Name };
                     filesGrid.Rows.Add(listRow);
                     filesGrid.Rows[filesGrid.Rows.Count - 1].Tag = fileElement;
-                    fileElement.Indeks = fb.GetInt32("wy_indeks");
+                    fileElement.Indeks2 = fb.GetInt32("wy_indeks");
                 }
             }
             
