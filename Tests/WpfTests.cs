@@ -1,0 +1,77 @@
+using System.Collections;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using FolderTreeView;
+using MojeFunkcjeUniwersalneNameSpace;
+using MojeFunkcjeUniwersalneNameSpace.Files;
+using PlayListsWPF.Service;
+using Xunit;
+
+namespace Tests
+{
+    public class WpfTests
+    {
+        private static int Pozycji(int lista, int dysk)
+        {
+            return Baza.Wstaw(@"select count(*) as indeks from listy_pliki where id_listy = " + lista + " and id_dysku = " + dysk);
+        }
+
+        [Fact]
+        public void ListyIPozycje()
+        {
+            DbEntities db = new DbEntities();
+            int plik = Baza.Wstaw(@"insert into pliki (nazwa_pliku, path) values ('d.mp3', 'D') returning indeks");
+            int lista = db.AddPlayList("WPF");
+            Assert.Contains(db.GetPlaylists(), e => (int)e.Key == lista && (string)e.Value == "WPF");
+
+            int pierwsza = db.AddFileToSelectedPlayList(lista, 1, plik);
+            db.AddFileToSelectedPlayList(lista, 1, plik);
+            int naDysku2 = db.AddFileToSelectedPlayList(lista, 2, plik);
+            db.RemoveFileFromPlayList(pierwsza);
+            Assert.Equal(1, Pozycji(lista, 1));
+            db.RemoveAllFilesFromPlayList(naDysku2, 2);
+            Assert.Equal(0, Pozycji(lista, 2));
+            Assert.Equal(1, Pozycji(lista, 1));
+
+            db.DeletePlayList(lista);
+            Assert.DoesNotContain(db.GetPlaylists(), e => (int)e.Key == lista);
+            Assert.Equal(0, Pozycji(lista, 1));
+        }
+
+        [Fact]
+        public void BibliotekaWBazieIDrzewo()
+        {
+            Baza.Gotowa();
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(folder, "Jazz"));
+            File.WriteAllText(Path.Combine(folder, "Jazz", "x.mp3"), "a");
+            File.WriteAllText(Path.Combine(folder, "Jazz", "y.txt"), "b");
+            FileServiceClass pliki = new FileServiceClass();
+            ObservableCollection<WpfTreeNodeModel> drzewo = new ObservableCollection<WpfTreeNodeModel>();
+            FolderTreeViewClass biblioteka = new FolderTreeViewClass(drzewo, pliki) { LibraryPath = folder };
+
+            pliki.GetDirTree(folder, new[] { ".mp3", ".wma" });
+            biblioteka.InitializeTreeView();
+            biblioteka.RefreshDataBase(pliki.DirRoot);
+            FileElement x = (FileElement)drzewo.Single().Children.Single().Element.Children.Single();
+            Assert.True(x.Indeks > 0);
+            Assert.Equal("CA978112CA1BBDCAFAC231B39A23DC4DA786EFF8147C4E72B9807785AFEE48BB", x.SHA256);
+
+            pliki.GetDirTree(folder, new[] { ".mp3", ".wma" });
+            biblioteka.RefreshDataBase(pliki.DirRoot);
+            Assert.Equal(x.Indeks, pliki.DirRoot.Children.Single().Children.Single().Indeks);
+
+            biblioteka.InicjalizacjaBiblioteki();
+            WpfTreeNodeModel jazz = drzewo.Single().Children.Single(w => w.Name == "Jazz");
+            bool wywolane = false;
+            WpfTreeNodeModel.OnSelectedItemChanged = () => wywolane = true;
+            jazz.IsSelected = true;
+            Assert.True(wywolane);
+            Assert.Same(jazz.Element, WpfTreeNodeModel.SelectedIPathElement);
+            FileElement zBazy = (FileElement)WpfTreeNodeModel.SelectedIPathElement.Children.Single();
+            Assert.Equal(x.Indeks, zBazy.Indeks);
+            Assert.Equal(x.GetPathFromParent(), zBazy.GetPathFromParent());
+        }
+    }
+}
