@@ -12,7 +12,6 @@ namespace MojeFunkcjeUniwersalneNameSpace
         public DataGridInitializer(DataGridView grid)
         {
             _grid = grid;
-            _grid.Columns.Clear();
         }
 
         /// <summary>
@@ -28,11 +27,11 @@ namespace MojeFunkcjeUniwersalneNameSpace
         }
 
         /// <summary>
-        /// Dodaje kolumnę zaznaczenia (wartości "True" / "False")
+        /// Dodaje kolumnę zaznaczenia
         /// </summary>
         public void AddCheckBoxColumn(string header)
         {
-            _grid.Columns.Add(new DataGridViewCheckBoxColumn() { HeaderText = header, TrueValue = "True", FalseValue = "False" });
+            _grid.Columns.Add(new DataGridViewCheckBoxColumn() { HeaderText = header });
         }
 
         /// <summary>

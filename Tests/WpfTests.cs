@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
@@ -47,6 +46,7 @@ namespace Tests
             Directory.CreateDirectory(Path.Combine(folder, "Jazz"));
             File.WriteAllText(Path.Combine(folder, "Jazz", "x.mp3"), "a");
             File.WriteAllText(Path.Combine(folder, "Jazz", "y.txt"), "b");
+            File.WriteAllText(Path.Combine(folder, "Jazz", "z.wma"), "c");
             FileServiceClass pliki = new FileServiceClass();
             ObservableCollection<WpfTreeNodeModel> drzewo = new ObservableCollection<WpfTreeNodeModel>();
             FolderTreeViewClass biblioteka = new FolderTreeViewClass(drzewo, pliki) { LibraryPath = folder };
@@ -54,13 +54,15 @@ namespace Tests
             pliki.GetDirTree(folder, new[] { ".mp3", ".wma" });
             biblioteka.InitializeTreeView();
             biblioteka.RefreshDataBase(pliki.DirRoot);
-            FileElement x = (FileElement)drzewo.Single().Children.Single().Element.Children.Single();
-            Assert.True(x.Indeks > 0);
+            IPathElement katalog = drzewo.Single().Children.Single().Element;
+            Assert.Equal(new[] { "x.mp3", "z.wma" }, katalog.Children.Select(e => e.Name));
+            FileElement x = (FileElement)katalog.Children[0];
+            Assert.True(x.Indeks > 0 && katalog.Children[1].Indeks > x.Indeks);
             Assert.Equal("CA978112CA1BBDCAFAC231B39A23DC4DA786EFF8147C4E72B9807785AFEE48BB", x.SHA256);
 
             pliki.GetDirTree(folder, new[] { ".mp3", ".wma" });
             biblioteka.RefreshDataBase(pliki.DirRoot);
-            Assert.Equal(x.Indeks, pliki.DirRoot.Children.Single().Children.Single().Indeks);
+            Assert.Equal(x.Indeks, pliki.DirRoot.Children.Single().Children[0].Indeks);
 
             biblioteka.InicjalizacjaBiblioteki();
             WpfTreeNodeModel jazz = drzewo.Single().Children.Single(w => w.Name == "Jazz");
@@ -69,7 +71,7 @@ namespace Tests
             jazz.IsSelected = true;
             Assert.True(wywolane);
             Assert.Same(jazz.Element, WpfTreeNodeModel.SelectedIPathElement);
-            FileElement zBazy = (FileElement)WpfTreeNodeModel.SelectedIPathElement.Children.Single();
+            FileElement zBazy = (FileElement)WpfTreeNodeModel.SelectedIPathElement.Children[0];
             Assert.Equal(x.Indeks, zBazy.Indeks);
             Assert.Equal(x.GetPathFromParent(), zBazy.GetPathFromParent());
         }
