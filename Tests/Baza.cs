@@ -42,5 +42,13 @@ namespace Tests
                 return fb.GetInt32("indeks");
             }
         }
+
+        /// <summary>
+        /// Liczba pozycji listy na dysku
+        /// </summary>
+        public static int Pozycji(int lista, int dysk)
+        {
+            return Wstaw(@"select count(*) as indeks from listy_pliki where id_listy = " + lista + " and id_dysku = " + dysk);
+        }
     }
 }

@@ -10,11 +10,6 @@ namespace Tests
 {
     public class WinFormsTests
     {
-        private static int Pozycji(int lista)
-        {
-            return Baza.Wstaw(@"select count(*) as indeks from listy_pliki where id_listy = " + lista);
-        }
-
         /// <summary>
         /// Okno główne z wybraną listą i dyskiem 2
         /// </summary>
@@ -59,12 +54,12 @@ namespace Tests
                 foreach (FileElement plik in okno.lbPliki.Items.Cast<FileElement>().Where(p => p.Path == "W"))
                     okno.ramka.AddFile(plik);
                 Assert.Equal(2, okno.ramka.filesGrid.Rows.Count);
-                Assert.Equal(2, Pozycji(lista));
+                Assert.Equal(2, Baza.Pozycji(lista, 2));
 
                 Usun(okno.ramka, 0, DialogResult.No);
-                Assert.Equal(2, Pozycji(lista));
+                Assert.Equal(2, Baza.Pozycji(lista, 2));
                 Usun(okno.ramka, 0, DialogResult.Yes);
-                Assert.Equal(1, Pozycji(lista));
+                Assert.Equal(1, Baza.Pozycji(lista, 2));
                 Assert.Equal("w2.mp3", okno.ramka.filesGrid.Rows.Cast<DataGridViewRow>().Single().Cells[2].Value);
             }
             using (frmMain okno = Okno(lista))

@@ -11,11 +11,6 @@ namespace Tests
 {
     public class WpfTests
     {
-        private static int Pozycji(int lista, int dysk)
-        {
-            return Baza.Wstaw(@"select count(*) as indeks from listy_pliki where id_listy = " + lista + " and id_dysku = " + dysk);
-        }
-
         [Fact]
         public void ListyIPozycje()
         {
@@ -28,14 +23,14 @@ namespace Tests
             db.AddFileToSelectedPlayList(lista, 1, plik);
             int naDysku2 = db.AddFileToSelectedPlayList(lista, 2, plik);
             db.RemoveFileFromPlayList(pierwsza);
-            Assert.Equal(1, Pozycji(lista, 1));
+            Assert.Equal(1, Baza.Pozycji(lista, 1));
             db.RemoveAllFilesFromPlayList(naDysku2, 2);
-            Assert.Equal(0, Pozycji(lista, 2));
-            Assert.Equal(1, Pozycji(lista, 1));
+            Assert.Equal(0, Baza.Pozycji(lista, 2));
+            Assert.Equal(1, Baza.Pozycji(lista, 1));
 
             db.DeletePlayList(lista);
             Assert.DoesNotContain(db.GetPlaylists(), e => (int)e.Key == lista);
-            Assert.Equal(0, Pozycji(lista, 1));
+            Assert.Equal(0, Baza.Pozycji(lista, 1));
         }
 
         [Fact]
