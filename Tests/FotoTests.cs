@@ -12,9 +12,9 @@ namespace Tests
     public class FotoTests
     {
         /// <summary>
-        /// Zapisuje JPEG z segmentem APP1 Exif (Make i Orientation), gdy orientacja > 0.
+        /// Zapisuje JPEG z segmentem APP1 Exif (tekst pod znacznikiem, domyślnie Make, i Orientation), gdy orientacja > 0.
         /// </summary>
-        public static string ZdjecieZExif(int orientacja)
+        public static string ZdjecieZExif(int orientacja, byte znacznik = 0x0F)
         {
             byte[] jpeg;
             using (var b = new Bitmap(40, 20))
@@ -28,7 +28,7 @@ namespace Tests
             if (orientacja > 0)
             {
                 var tiff = new List<byte> { 0x49, 0x49, 0x2A, 0, 8, 0, 0, 0, 2, 0,
-                    0x0F, 0x01, 2, 0, 5, 0, 0, 0, 38, 0, 0, 0,
+                    znacznik, 0x01, 2, 0, 5, 0, 0, 0, 38, 0, 0, 0,
                     0x12, 0x01, 3, 0, 1, 0, 0, 0, (byte)orientacja, 0, 0, 0,
                     0, 0, 0, 0 };
                 tiff.AddRange(Encoding.ASCII.GetBytes("Test\0"));
@@ -78,22 +78,26 @@ namespace Tests
         [Fact]
         public void RysowanieMetadanych()
         {
-            Assert.True(Rysuj(ZdjecieZExif(6)));
-            Assert.False(Rysuj(ZdjecieZExif(0)));
+            Assert.Equal(-1, Rysuj(ZdjecieZExif(0)));
+            // wiersz producenta tylko ze znacznika Make, nie z opisu (0x010E)
+            Assert.True(Rysuj(ZdjecieZExif(6)) > Rysuj(ZdjecieZExif(6, 0x0E)));
         }
 
-        private static bool Rysuj(string plik)
+        /// <summary>
+        /// Najniższy zamalowany wiersz rysunku metadanych, -1 gdy nic nie narysowano.
+        /// </summary>
+        private static int Rysuj(string plik)
         {
-            using (var obraz = new Bitmap(200, 200))
+            using (var obraz = new Bitmap(200, 800))
             using (var g = Graphics.FromImage(obraz))
             {
                 g.Clear(Color.White);
-                Metadata.DrawMetadata(plik, new PaintEventArgs(g, new Rectangle(0, 0, 200, 200)));
-                for (int x = 0; x < 200; x++)
-                    for (int y = 0; y < 200; y++)
+                Metadata.DrawMetadata(plik, new PaintEventArgs(g, new Rectangle(0, 0, 200, 800)));
+                for (int y = 799; y >= 0; y--)
+                    for (int x = 0; x < 200; x++)
                         if (obraz.GetPixel(x, y).ToArgb() != Color.White.ToArgb())
-                            return true;
-                return false;
+                            return y;
+                return -1;
             }
         }
     }

@@ -64,7 +64,8 @@ namespace PlayListsWPF
 
         void _mediaPlayer_MediaEnded(object sender, EventArgs e)
         {
-            SelectedFolderFiles[_currentFilePosition].IsPlaying = false;
+            if (_currentFilePosition < SelectedFolderFiles.Count)
+                SelectedFolderFiles[_currentFilePosition].IsPlaying = false;
             _currentFilePosition++;
 
             if (SelectedFolderFiles == null || SelectedFolderFiles.Count <= _currentFilePosition)
@@ -90,7 +91,7 @@ namespace PlayListsWPF
             }
         }
 
-        private ObservableCollection<SelectedFolderFile> _selectedFolderFiles;
+        private ObservableCollection<SelectedFolderFile> _selectedFolderFiles = new ObservableCollection<SelectedFolderFile>();
         public ObservableCollection<SelectedFolderFile> SelectedFolderFiles
         {
             get
@@ -216,11 +217,11 @@ namespace PlayListsWPF
         {
             get
             {
-                return _refreshDataBase ?? (_refreshDataBase = new MvvmCommand(param =>
+                return _refreshDataBase ?? (_refreshDataBase = new MvvmCommand(async param =>
                 {
                     try
                     {
-                        RefreshLibraryAsync();
+                        await RefreshLibraryAsync();
                     }
                     catch (Exception ex)
                     {

@@ -11,14 +11,15 @@ namespace FunkcjeUniwersalneFoto
 
         public static RotateFlipType RotateImageByExifOrientationData(string sourceFilePath, string targetFilePath, ImageFormat targetFormat, bool updateExifData = true)
         {
-            Bitmap b = new Bitmap(sourceFilePath);
+            using (Bitmap b = new Bitmap(sourceFilePath))
+            {
+                RotateFlipType flip = RotateImageByExifOrientationData(b, updateExifData);
 
-            RotateFlipType flip = RotateImageByExifOrientationData(b, updateExifData);
+                if (flip != RotateFlipType.RotateNoneFlipNone)
+                    b.Save(targetFilePath, targetFormat);
 
-            if (flip != RotateFlipType.RotateNoneFlipNone)
-                b.Save(targetFilePath, targetFormat);
-
-            return flip;
+                return flip;
+            }
         }
 
         public static RotateFlipType RotateImageByExifOrientationData(Image img, bool updateExifData = true)
