@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using System.Windows.Media;
-using ApplicationContext = System.Windows.Forms.Application;
 using MVVMClasses;
 using MVVMClasses.Models;
 using MojeFunkcjeUniwersalneNameSpace;
@@ -157,7 +156,6 @@ namespace PlayListsWPF
                     }
                     catch (Exception ex)
                     {
-                        MvvmMessageBox oOkno = new MvvmMessageBox();
                         new MvvmMessageBox
                         {
                             ViewModel = new MvvmMessageBoxModel()
@@ -197,7 +195,6 @@ namespace PlayListsWPF
                     }
                     catch (Exception ex)
                     {
-                        MvvmMessageBox oOkno = new MvvmMessageBox();
                         new MvvmMessageBox
                         {
                             ViewModel = new MvvmMessageBoxModel()
@@ -264,7 +261,6 @@ namespace PlayListsWPF
                     }
                     catch (Exception ex)
                     {
-                        new MvvmMessageBox();
                         new MvvmMessageBox
                         {
                             ViewModel = new MvvmMessageBoxModel()
@@ -288,7 +284,7 @@ namespace PlayListsWPF
                     {
                         try
                         {
-                            Uri url = new Uri((string)SelectedFolderFiles[_currentFilePosition].MediaFile.GetPathFromParent());
+                            Uri url = new Uri(SelectedFolderFiles[_currentFilePosition].MediaFile.GetPathFromParent());
                             if (_mediaPlayer.Source?.AbsolutePath != url.AbsolutePath)
                             {
                                 _mediaPlayer.Open(url);
@@ -299,7 +295,6 @@ namespace PlayListsWPF
                         }
                         catch (Exception ex)
                         {
-                            new MvvmMessageBox();
                             new MvvmMessageBox
                             {
                                 ViewModel = new MvvmMessageBoxModel()
@@ -328,7 +323,6 @@ namespace PlayListsWPF
                         }
                         catch (Exception ex)
                         {
-                            new MvvmMessageBox();
                             new MvvmMessageBox
                             {
                                 ViewModel = new MvvmMessageBoxModel()
@@ -361,7 +355,6 @@ namespace PlayListsWPF
                         }
                         catch (Exception ex)
                         {
-                            new MvvmMessageBox();
                             new MvvmMessageBox
                             {
                                 ViewModel = new MvvmMessageBoxModel()
@@ -402,7 +395,6 @@ namespace PlayListsWPF
                         }
                         catch (Exception ex)
                         {
-                            new MvvmMessageBox();
                             new MvvmMessageBox
                             {
                                 ViewModel = new MvvmMessageBoxModel()
@@ -443,7 +435,6 @@ namespace PlayListsWPF
                         }
                         catch (Exception ex)
                         {
-                            new MvvmMessageBox();
                             new MvvmMessageBox
                             {
                                 ViewModel = new MvvmMessageBoxModel()
